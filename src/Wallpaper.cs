@@ -45,6 +45,13 @@ namespace Bingrounder
                 img.Save(tempPath, ImageFormat.Bmp);
             }
 
+            // The image in hand is also kept in the chosen folder when the user asked for it.
+            RegistryHelper helper = new RegistryHelper("Bingrounder");
+            if (helper["SaveLocally"].ToString() == "True")
+            {
+                File.WriteAllBytes(Path.Combine(helper["BingImagePath"].ToString(), Path.GetFileName(uri.LocalPath)), data);
+            }
+
             // Windows reads the style from these two values when the wallpaper is set.
             RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Control Panel\Desktop");
             key.SetValue("WallpaperStyle", style == Style.Stretched ? "2" : "0");

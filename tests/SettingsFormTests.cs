@@ -111,6 +111,22 @@ namespace Bingrounder.Tests
         }
 
         [Fact]
+        public void SaveLocallyKeepsEachImageInTheFolder()
+        {
+            string folder = BingSite.NewFolder();
+            this._settings["SaveLocally"] = "True";
+            this._settings["BingImagePath"] = folder;
+            this._bing.AddImage("kept.jpg");
+            this._form.CheckBingAndGetImage();
+            Assert.True(File.Exists(Path.Combine(folder, "kept.jpg")));
+
+            this._settings["SaveLocally"] = "False";
+            this._bing.AddImage("passed.jpg");
+            this._form.CheckBingAndGetImage();
+            Assert.Equal(new[] { "kept.jpg" }, Directory.GetFiles(folder).Select(Path.GetFileName));
+        }
+
+        [Fact]
         public void PauseStopsTheTimerAndResumeChecksAtOnce()
         {
             ToolStripItem pause = this.MenuItem("pauseBingrounderToolStripMenuItem");
