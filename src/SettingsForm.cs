@@ -20,6 +20,9 @@ namespace Bingrounder
             Styles.Items.Add(Wallpaper.Style.Centered);
             Styles.Items.Add(Wallpaper.Style.Stretched);
             Styles.Items.Add(Wallpaper.Style.Tiled);
+            // The default that Program stores is selected until loadSettings finds the stored
+            // style, so OK always has a style to store.
+            Styles.SelectedItem = Wallpaper.Style.Stretched;
         }
 
         private void Systray_MouseDoubleClick(object sender, MouseEventArgs e)
@@ -66,27 +69,40 @@ namespace Bingrounder
         {
             HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create("http://www.bing.com");
             HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-            StreamReader reader = new StreamReader(response.GetResponseStream());
+            // Closing the reader also when reading or parsing fails frees the connection for the
+            // next check.
+            using (StreamReader reader = new StreamReader(response.GetResponseStream()))
+            {
+                string html = reader.ReadToEnd();
 
-            string html = reader.ReadToEnd();
+                // A page without the image's script, such as a network's sign-in page, fails like a
+                // lost connection, so the callers show their balloon and the program goes on.
+                if (html.IndexOf("g_img={url:") < 0)
+                {
+                    throw new WebException("The page names no image of the day.");
+                }
 
-            // The +12 skips the 11 characters of "g_img={url:" plus the opening quote. For
-            // example, g_img={url:"\/az\/a.jpg",... becomes /az/a.jpg",... once the backslashes
-            // are removed.
-            var img = html.Substring(html.IndexOf("g_img={url:") + 12).Replace(@"\", string.Empty);
+                // The +12 skips the 11 characters of "g_img={url:" plus the opening quote. For
+                // example, g_img={url:"\/az\/a.jpg",... becomes /az/a.jpg",... once the backslashes
+                // are removed.
+                var img = html.Substring(html.IndexOf("g_img={url:") + 12).Replace(@"\", string.Empty);
 
-            // The +4 keeps ".jpg" and cuts off everything after the first occurrence, giving
-            // /az/a.jpg.
-            var imgpath = img.Substring(0, img.IndexOf(".jpg") + 4);
+                if (img.IndexOf(".jpg") < 0)
+                {
+                    throw new WebException("The page names no image of the day.");
+                }
 
-            // The extracted path is relative to the site, so the host is prefixed.
-            Uri bingImage = new Uri("http://www.bing.com" + imgpath);
+                // The +4 keeps ".jpg" and cuts off everything after the first occurrence, giving
+                // /az/a.jpg.
+                var imgpath = img.Substring(0, img.IndexOf(".jpg") + 4);
 
-            request = null;
-            response = null;
-            reader.Close();
-            reader.Dispose();
-            return bingImage;
+                // The extracted path is relative to the site, so the host is prefixed.
+                Uri bingImage = new Uri("http://www.bing.com" + imgpath);
+
+                request = null;
+                response = null;
+                return bingImage;
+            }
         }
 
         private void SaveLocally_CheckedChanged(object sender, EventArgs e)
@@ -180,6 +196,7 @@ namespace Bingrounder
                     RegistryKey runKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
 
                     runKey.SetValue("Bingrounder", Application.ExecutablePath);
+                    runKey.Close();
                 }
                 else
                 {
@@ -187,6 +204,7 @@ namespace Bingrounder
 
                     // Passing false means a missing value does not throw.
                     runKey.DeleteValue("Bingrounder", false);
+                    runKey.Close();
                 }
 
                 // The chosen style is applied at once, and CurrentBingImage is left unchanged.

@@ -56,6 +56,7 @@ namespace Bingrounder
             RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Control Panel\Desktop");
             key.SetValue("WallpaperStyle", style == Style.Stretched ? "2" : "0");
             key.SetValue("TileWallpaper", style == Style.Tiled ? "1" : "0");
+            key.Close();
 
             SystemParametersInfo(SPI_SETDESKWALLPAPER, 0, tempPath, SPIF_UPDATEINIFILE | SPIF_SENDWININICHANGE);
         }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
+using System.Text;
 using System.Windows.Forms;
 using Xunit;
 
@@ -72,6 +73,29 @@ namespace Bingrounder.Tests
             Assert.False(this._form.Visible);
             Assert.False(this._form.IsDisposed);
             Assert.Equal(string.Empty, this._settings["CurrentBingImage"]);
+
+            // A network's sign-in page answers in the site's place and names no image.
+            int port = BingSite.FreePort();
+            HttpListener portal = new HttpListener();
+            portal.Prefixes.Add("http://*:" + port + "/");
+            portal.Start();
+            new System.Threading.Thread(() =>
+            {
+                byte[] page = Encoding.UTF8.GetBytes("<html>Sign in to use this network.</html>");
+                for (int i = 0; i < 2; i++)
+                {
+                    HttpListenerResponse response = portal.GetContext().Response;
+                    response.OutputStream.Write(page, 0, page.Length);
+                    response.Close();
+                }
+            }) { IsBackground = true }.Start();
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", port);
+            this._form.CheckBingAndGetImage();
+            this.OpenSettings();
+            ((Button)this._form.Controls["button1"]).PerformClick();
+            portal.Close();
+            Assert.False(this._form.Visible);
+            Assert.Equal(string.Empty, this._settings["CurrentBingImage"]);
         }
 
         [Fact]
@@ -90,6 +114,12 @@ namespace Bingrounder.Tests
         public void SaveSettingsStoresAppliesAndHides()
         {
             this._bing.AddImage("saved.jpg");
+            // With no style stored, OK stores the default one.
+            this._settings["Style"] = string.Empty;
+            this.OpenSettings();
+            ((Button)this._form.Controls["button1"]).PerformClick();
+            Assert.Equal("1", this._settings["Style"]);
+
             this.OpenSettings();
             ((ComboBox)this._form.Controls["Styles"]).SelectedItem = Wallpaper.Style.Centered;
             ((CheckBox)this._form.Controls["RunStartup"]).Checked = true;
