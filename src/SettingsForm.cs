@@ -97,11 +97,7 @@ namespace Bingrounder
                 var imgpath = img.Substring(0, img.IndexOf(".jpg") + 4);
 
                 // The extracted path is relative to the site, so the host is prefixed.
-                Uri bingImage = new Uri("http://www.bing.com" + imgpath);
-
-                request = null;
-                response = null;
-                return bingImage;
+                return new Uri("http://www.bing.com" + imgpath);
             }
         }
 
@@ -231,7 +227,7 @@ namespace Bingrounder
             // selection is kept.
             for (int i = 0; i < this.Styles.Items.Count; i++)
             {
-                if (((int)((Wallpaper.Style)Styles.Items[i])).ToString() == helper["Style"].ToString())
+                if (((int)(Wallpaper.Style)Styles.Items[i]).ToString() == helper["Style"].ToString())
                 {
                     this.Styles.SelectedIndex = i;
                     break;
