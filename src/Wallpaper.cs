@@ -20,7 +20,7 @@ namespace Bingrounder
         /// <summary>
         /// The order matches the settings window's list, and the integer value is what is stored.
         /// </summary>
-        public enum Style : int
+        public enum Style
         {
             Centered,
             Stretched,
